@@ -1,0 +1,233 @@
+/*
+ * Turns one end-of-cycle result record into a DataRow whose columns are all single-precision
+ * floats, and supplies helpers for building those columns and bulk-copy mappings. The record is a
+ * contiguous run of 56 unsigned 16-bit words. GetEORTableParam defines the schema and must run on
+ * a table before GetEORRowData fills rows from it, because the row writer looks up every column by
+ * name. Column order matches buffer offset order, so column ordinal i holds word i. GetColumnMap
+ * pairs a source column name with a destination name for SqlBulkCopy.
+ */
+#pragma warning disable 1591
+
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+internal partial class Module1
+{
+    /// <summary>
+    /// Wraps the SqlBulkCopyColumnMapping constructor: str1 is the source column name in the
+    /// DataTable and str2 the destination column in the database table. Matching is by name, so
+    /// str1 must equal one of the names added by GetEORTableParam exactly, with those names spelled
+    /// as they appear there.
+    /// </summary>
+    internal static SqlBulkCopyColumnMapping GetColumnMap(string str1, string str2)
+    {
+        return new SqlBulkCopyColumnMapping(str1, str2);
+    }
+
+    /// <summary>
+    /// Resolves the type from its name with Type.GetType, so strDataType must be assembly-qualified
+    /// unless the type lives in mscorlib. Every call in this file passes System.Single, which
+    /// resolves to float. Type.GetType returns null for a name it cannot resolve.
+    /// </summary>
+    internal static DataColumn GetDataColumn(string strDataType, string strColumnName)
+    {
+        DataColumn col = new DataColumn {
+            DataType = Type.GetType(strDataType),
+            ColumnName = strColumnName
+        };
+        return col;
+    }
+
+    /// <summary>
+    /// Copies 56 consecutive words, offsets 0 through 0x37 (55), into the row one column at a time.
+    /// Nothing checks bounds, so ptrOutputPos must point at a buffer holding at least 56 readable
+    /// ushort values, and the caller must keep that buffer valid (pinned if managed) for the whole
+    /// call. rowData must come from a table already shaped by GetEORTableParam, since the indexer
+    /// throws ArgumentException for a column name it cannot find.
+    /// </summary>
+    internal static unsafe void GetEORRowData(DataRow rowData, ushort* ptrOutputPos)
+    {
+        // Each ushort is converted to the column's Single type when stored. Every value up to
+        // 65535 fits exactly in a float's 24-bit mantissa, so a raw 65535, for example, is stored
+        // as 65535.0 with no rounding.
+        rowData["fld_Job_ID"] = ptrOutputPos[0];
+        rowData["fld_Cycle_No"] = ptrOutputPos[1];
+        rowData["fld_Powerhead_Cycle_No"] = ptrOutputPos[2];
+        rowData["fld_Spindle_No"] = ptrOutputPos[3];
+        rowData["fld_Config_No"] = ptrOutputPos[4];
+        rowData["fld_Step_No"] = ptrOutputPos[5];
+        // Date and time each arrive as a single 16-bit word and are stored as that raw number,
+        // with no conversion to a calendar value.
+        rowData["fld_Date"] = ptrOutputPos[6];
+        rowData["fld_Time"] = ptrOutputPos[7];
+        rowData["fld_Cycle_Res"] = ptrOutputPos[8];
+        rowData["fld_Peak_Torque"] = ptrOutputPos[9];
+        rowData["fld_Torque_Res"] = ptrOutputPos[10];
+        rowData["fld_Peak_Angle"] = ptrOutputPos[11];
+        rowData["fld_Angle_Res"] = ptrOutputPos[12];
+        rowData["fld_Peak_Curr"] = ptrOutputPos[13];
+        // This column name must match the one in GetEORTableParam character for character, as
+        // written, or the lookup fails.
+        rowData["fdl_Cycle_Time"] = ptrOutputPos[14];
+        rowData["fld_Strategy_Type"] = ptrOutputPos[15];
+        // Offsets switch to hexadecimal from here but stay contiguous with the decimal ones. For
+        // example, 0x10 is 16, and the decimal 20 four lines below sits between 0x13 (19) and 0x15
+        // (21).
+        rowData["fld_Torque_Hi_Limit"] = ptrOutputPos[0x10];
+        rowData["fld_Torque_Lo_Limit"] = ptrOutputPos[0x11];
+        rowData["fld_Angle_Hi_Limit"] = ptrOutputPos[0x12];
+        rowData["fld_Angle_Lo_Limit"] = ptrOutputPos[0x13];
+        rowData["fld_Control_Point"] = ptrOutputPos[20];
+        rowData["fld_Downshift_Speed"] = ptrOutputPos[0x15];
+        rowData["fld_Free_Speed"] = ptrOutputPos[0x16];
+        rowData["fld_TR"] = ptrOutputPos[0x17];
+        // This name is also spelled as in GetEORTableParam, so any change must be made in both
+        // places.
+        rowData["fld_Dual_Slop_A_Hi"] = ptrOutputPos[0x18];
+        rowData["fld_Dual_Slope_A_Lo"] = ptrOutputPos[0x19];
+        rowData["fld_Dual_Slope_B_Hi"] = ptrOutputPos[0x1a];
+        rowData["fld_Dual_Slope_B_Lo"] = ptrOutputPos[0x1b];
+        rowData["fld_Gradient_Hi"] = ptrOutputPos[0x1c];
+        rowData["fld_Gradient_Lo"] = ptrOutputPos[0x1d];
+        rowData["fld_Final_Slope"] = ptrOutputPos[30];
+        rowData["fld_Torque_At_Seat"] = ptrOutputPos[0x1f];
+        rowData["fld_Angle_At_Seat"] = ptrOutputPos[0x20];
+        rowData["fld_Min_Drag_Torque"] = ptrOutputPos[0x21];
+        rowData["fld_Peak_Slope"] = ptrOutputPos[0x22];
+        rowData["fld_Prev_Torque_Slope"] = ptrOutputPos[0x23];
+        rowData["fld_Peak_CutIn_Torque"] = ptrOutputPos[0x24];
+        rowData["fld_Peak_Prev_Torque"] = ptrOutputPos[0x25];
+        rowData["fld_Avg_Prev_Torque"] = ptrOutputPos[0x26];
+        rowData["fld_Peak_Drag_Torque"] = ptrOutputPos[0x27];
+        // 40 is 0x28, so the run from 0x27 to 0x29 has no gap; likewise 50 below is 0x32.
+        rowData["fld_Avg_Drag_Torque"] = ptrOutputPos[40];
+        rowData["fld_Bar_Code"] = ptrOutputPos[0x29];
+        rowData["fld_Total_Gang_Count"] = ptrOutputPos[0x2a];
+        rowData["fld_Curr_Gang_Count"] = ptrOutputPos[0x2b];
+        rowData["fld_Torque_Units"] = ptrOutputPos[0x2c];
+        rowData["fld_Tool_Sl_No"] = ptrOutputPos[0x2d];
+        rowData["fld_ShutDown_Code"] = ptrOutputPos[0x2e];
+        rowData["fld_CP_Res"] = ptrOutputPos[0x2f];
+        rowData["fld_Gradient_Res"] = ptrOutputPos[0x30];
+        rowData["fld_Dual_Slope_A_Res"] = ptrOutputPos[0x31];
+        rowData["fld_Dual_Slope_B_Res"] = ptrOutputPos[50];
+        rowData["fld_Unusual_Fault"] = ptrOutputPos[0x33];
+        rowData["fld_Motor_Torque"] = ptrOutputPos[0x34];
+        rowData["fld_Freespeed_Test"] = ptrOutputPos[0x35];
+        rowData["fld_Max_Tool_Speed"] = ptrOutputPos[0x36];
+        // 0x37 is the last offset read, which gives the 56-word record length; any words past it
+        // are ignored.
+        rowData["fld_Total_Angle"] = ptrOutputPos[0x37];
+    }
+
+    /// <summary>
+    /// Appends 56 Single columns in the same order as the buffer offsets read by GetEORRowData, so
+    /// ordinal i corresponds to word i. Adding a name that is already present raises
+    /// DuplicateNameException, so this must run once per table. The first fourteen columns are
+    /// built inline and the rest through GetDataColumn; both ways produce identical columns.
+    /// </summary>
+    internal static void GetEORTableParam(DataTable tableParam)
+    {
+        DataColumn column = new DataColumn();
+        column.DataType = Type.GetType("System.Single");
+        column.ColumnName = "fld_Job_ID";
+        tableParam.Columns.Add(column);
+        DataColumn column2 = new DataColumn();
+        column2.DataType = Type.GetType("System.Single");
+        column2.ColumnName = "fld_Cycle_No";
+        tableParam.Columns.Add(column2);
+        DataColumn column3 = new DataColumn();
+        column3.DataType = Type.GetType("System.Single");
+        column3.ColumnName = "fld_Powerhead_Cycle_No";
+        tableParam.Columns.Add(column3);
+        DataColumn column4 = new DataColumn();
+        column4.DataType = Type.GetType("System.Single");
+        column4.ColumnName = "fld_Spindle_No";
+        tableParam.Columns.Add(column4);
+        DataColumn column5 = new DataColumn();
+        column5.DataType = Type.GetType("System.Single");
+        column5.ColumnName = "fld_Config_No";
+        tableParam.Columns.Add(column5);
+        DataColumn column6 = new DataColumn();
+        column6.DataType = Type.GetType("System.Single");
+        column6.ColumnName = "fld_Step_No";
+        tableParam.Columns.Add(column6);
+        DataColumn column7 = new DataColumn();
+        column7.DataType = Type.GetType("System.Single");
+        column7.ColumnName = "fld_Date";
+        tableParam.Columns.Add(column7);
+        DataColumn column8 = new DataColumn();
+        column8.DataType = Type.GetType("System.Single");
+        column8.ColumnName = "fld_Time";
+        tableParam.Columns.Add(column8);
+        DataColumn column9 = new DataColumn();
+        column9.DataType = Type.GetType("System.Single");
+        column9.ColumnName = "fld_Cycle_Res";
+        tableParam.Columns.Add(column9);
+        DataColumn column10 = new DataColumn();
+        column10.DataType = Type.GetType("System.Single");
+        column10.ColumnName = "fld_Peak_Torque";
+        tableParam.Columns.Add(column10);
+        DataColumn column11 = new DataColumn();
+        column11.DataType = Type.GetType("System.Single");
+        column11.ColumnName = "fld_Torque_Res";
+        tableParam.Columns.Add(column11);
+        DataColumn column12 = new DataColumn();
+        column12.DataType = Type.GetType("System.Single");
+        column12.ColumnName = "fld_Peak_Angle";
+        tableParam.Columns.Add(column12);
+        DataColumn column13 = new DataColumn();
+        column13.DataType = Type.GetType("System.Single");
+        column13.ColumnName = "fld_Angle_Res";
+        tableParam.Columns.Add(column13);
+        DataColumn column14 = new DataColumn();
+        column14.DataType = Type.GetType("System.Single");
+        column14.ColumnName = "fld_Peak_Curr";
+        tableParam.Columns.Add(column14);
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fdl_Cycle_Time"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Strategy_Type"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_Hi_Limit"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_Lo_Limit"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Angle_Hi_Limit"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Angle_Lo_Limit"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Control_Point"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Downshift_Speed"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Free_Speed"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_TR"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slop_A_Hi"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slope_A_Lo"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slope_B_Hi"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slope_B_Lo"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Gradient_Hi"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Gradient_Lo"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Final_Slope"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_At_Seat"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Angle_At_Seat"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Min_Drag_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Slope"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Prev_Torque_Slope"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_CutIn_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Prev_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Avg_Prev_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Drag_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Avg_Drag_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Bar_Code"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Total_Gang_Count"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Curr_Gang_Count"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_Units"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Tool_Sl_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_ShutDown_Code"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_CP_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Gradient_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slope_A_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Dual_Slope_B_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Unusual_Fault"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Motor_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Freespeed_Test"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Max_Tool_Speed"));
+        // This final column matches offset 0x37, keeping the column count equal to the number of
+        // words read per record.
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Total_Angle"));
+    }
+}
