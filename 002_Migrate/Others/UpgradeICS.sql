@@ -1,0 +1,3 @@
+-- Upgrades the local database ICS. ICS.sql makes the only schema there is, so nothing changes yet.
+USE ICS;
+GO

@@ -1,0 +1,3 @@
+-- Creates the Qx archive database Viper_Archive.
+CREATE DATABASE Viper_Archive;
+GO
