@@ -71,16 +71,25 @@ namespace Tests
         {
             SqlServerStandIn sql = new SqlServerStandIn();
             string strFile = DataFile("2.2", "tbl_ConfigSet", "tbl_Viper_QuickSetup_Config");
+            using (SqliteConnection conFile = new SqliteConnection("Data Source=" + strFile + ";Version=3"))
+            {
+                // A table whose columns ICS's table can't take: the copy is refused, retried, and the rest go on.
+                conFile.Open();
+                new SqliteCommand("CREATE TABLE tbl_Jog_Step_Parameters (fld_ParamSet_ID INT, fld_Extra INT); INSERT INTO tbl_Jog_Step_Parameters VALUES (1, 2)", conFile).ExecuteNonQuery();
+            }
             using (FormHarness h = MigrateForm(sql, strFile))
             {
                 h.Control<CheckBox>("cbxLocalDBEOR").Checked = false;
                 h.Call("btnLocalDBCreate_Click");
                 Assert.Empty(h.Messages);
-                Assert.Equal(1, Count(sql, "tbl_ConfigSet"));
                 Assert.Equal(0, Count(sql, "tbl_Viper_QuickSetup_Config"));
                 Assert.Equal(0, Count(sql, "tbl_EOR_Data"));
                 Assert.DoesNotContain("Migrating EOR Data", h.Log);
                 Assert.Contains("Cannot find tbl_ParamSet", h.Log);
+                Assert.Contains("Cannot Insert tbl_Jog_Step_Parameters data", h.Log);
+                Assert.Contains(h.Log, l => l.StartsWith("Exception After Correction : "));
+                Assert.Equal(0, Count(sql, "tbl_Jog_Step_Parameters"));
+                Assert.Equal(1, Count(sql, "tbl_ConfigSet"));
             }
         }
 
