@@ -81,36 +81,50 @@ namespace SqlServerStandIn
             return conDb;
         }
 
+        // A command with its parameters, given as name, value, name, value...
+        private static SqliteCommand Command(SqliteConnection conDb, string strSql, object[] arrParams)
+        {
+            SqliteCommand cmdSql = new SqliteCommand(strSql, conDb);
+            for (int i = 0; i < arrParams.Length; i += 2)
+            {
+                cmdSql.Parameters.AddWithValue((string)arrParams[i], arrParams[i + 1]);
+            }
+            return cmdSql;
+        }
+
         public static int Execute(SqliteConnection conDb, string strSql, params object[] arrParams)
         {
-            using (SqliteCommand cmdSql = new SqliteCommand(strSql, conDb))
+            using (SqliteCommand cmdSql = Command(conDb, strSql, arrParams))
             {
-                for (int i = 0; i < arrParams.Length; i += 2)
-                {
-                    cmdSql.Parameters.AddWithValue((string)arrParams[i], arrParams[i + 1]);
-                }
                 return cmdSql.ExecuteNonQuery();
             }
         }
 
-        public static object Scalar(SqliteConnection conDb, string strSql, params object[] arrParams)
+        // Runs a statement on master.db.
+        public int ExecuteMaster(string strSql, params object[] arrParams)
         {
-            using (SqliteCommand cmdSql = new SqliteCommand(strSql, conDb))
+            lock (Lock)
             {
-                for (int i = 0; i < arrParams.Length; i += 2)
+                using (SqliteConnection conMaster = Open("master"))
                 {
-                    cmdSql.Parameters.AddWithValue((string)arrParams[i], arrParams[i + 1]);
+                    return Execute(conMaster, strSql, arrParams);
                 }
+            }
+        }
+
+        // The first value a query on master.db returns, or null.
+        private object ScalarMaster(string strSql, params object[] arrParams)
+        {
+            using (SqliteConnection conMaster = Open("master"))
+            using (SqliteCommand cmdSql = Command(conMaster, strSql, arrParams))
+            {
                 return cmdSql.ExecuteScalar();
             }
         }
 
         public bool DatabaseExists(string strName)
         {
-            using (SqliteConnection conMaster = Open("master"))
-            {
-                return Scalar(conMaster, "SELECT name FROM sysdatabases WHERE name = @n", "@n", strName) != null;
-            }
+            return ScalarMaster("SELECT name FROM sysdatabases WHERE name = @n", "@n", strName) != null;
         }
 
         public void CreateDatabase(string strName)
@@ -125,20 +139,14 @@ namespace SqlServerStandIn
                 {
                     Execute(conNew, "PRAGMA user_version = 1");
                 }
-                using (SqliteConnection conMaster = Open("master"))
-                {
-                    Execute(conMaster, "INSERT INTO sysdatabases (name) VALUES (@n)", "@n", strName);
-                }
+                ExecuteMaster("INSERT INTO sysdatabases (name) VALUES (@n)", "@n", strName);
             }
         }
 
         // The password of a login, or null when there is no such login.
         public string LoginPassword(string strLogin)
         {
-            using (SqliteConnection conMaster = Open("master"))
-            {
-                return Scalar(conMaster, "SELECT password FROM syslogins WHERE loginname = @n", "@n", strLogin) as string;
-            }
+            return ScalarMaster("SELECT password FROM syslogins WHERE loginname = @n", "@n", strLogin) as string;
         }
     }
 
@@ -501,11 +509,7 @@ namespace SqlServerStandIn
                 {
                     throw new SqlError(15151, 16, "Cannot alter the login '" + m.Groups[1].Value + "', because it does not exist or you do not have permission.");
                 }
-                lock (_srv.Lock)
-                {
-                    Server.Execute(_conDb, "UPDATE master.syslogins SET password = @p WHERE loginname = @n".Replace("master.", MasterPrefix()),
-                        "@p", m.Groups[2].Value.Replace("''", "'"), "@n", m.Groups[1].Value);
-                }
+                _srv.ExecuteMaster("UPDATE syslogins SET password = @p WHERE loginname = @n", "@p", m.Groups[2].Value.Replace("''", "'"), "@n", m.Groups[1].Value);
                 return -1;
             }
             if (Regex.IsMatch(strSql, @"^select\s+@@trancount$", RegexOptions.IgnoreCase))
@@ -711,30 +715,23 @@ namespace SqlServerStandIn
         private void WriteValue(string strType, object objValue)
         {
             bool bNull = objValue == null || objValue == DBNull.Value;
-            try
+            switch (strType)
             {
-                switch (strType)
-                {
-                    case "SMALLINT":
-                        WriteFixed(bNull, 2, () => _out.Write(Convert.ToInt16(objValue)));
-                        return;
-                    case "INT":
-                        WriteFixed(bNull, 4, () => _out.Write(Convert.ToInt32(objValue)));
-                        return;
-                    case "BIGINT":
-                        WriteFixed(bNull, 8, () => _out.Write(Convert.ToInt64(objValue)));
-                        return;
-                    case "REAL":
-                        WriteFixed(bNull, 4, () => _out.Write(Convert.ToSingle(objValue)));
-                        return;
-                    case "FLOAT":
-                        WriteFixed(bNull, 8, () => _out.Write(Convert.ToDouble(objValue)));
-                        return;
-                }
-            }
-            catch (FormatException)
-            {
-                bNull = true;
+                case "SMALLINT":
+                    WriteFixed(bNull, 2, () => _out.Write(Convert.ToInt16(objValue)));
+                    return;
+                case "INT":
+                    WriteFixed(bNull, 4, () => _out.Write(Convert.ToInt32(objValue)));
+                    return;
+                case "BIGINT":
+                    WriteFixed(bNull, 8, () => _out.Write(Convert.ToInt64(objValue)));
+                    return;
+                case "REAL":
+                    WriteFixed(bNull, 4, () => _out.Write(Convert.ToSingle(objValue)));
+                    return;
+                case "FLOAT":
+                    WriteFixed(bNull, 8, () => _out.Write(Convert.ToDouble(objValue)));
+                    return;
             }
             if (bNull)
             {
@@ -838,19 +835,11 @@ namespace SqlServerStandIn
                     {
                         throw new SqlError(15025, 16, "The server principal '" + strLogin + "' already exists.");
                     }
-                    lock (_srv.Lock)
-                    {
-                        Server.Execute(_conDb, ("INSERT INTO master.syslogins (loginname, password, role) VALUES (@n, @p, '')").Replace("master.", MasterPrefix()),
-                            "@n", strLogin, "@p", Param(lstParams, "@passwd") ?? "");
-                    }
+                    _srv.ExecuteMaster("INSERT INTO syslogins (loginname, password, role) VALUES (@n, @p, '')", "@n", strLogin, "@p", Param(lstParams, "@passwd") ?? "");
                 }
                 else if (strProcedure == "sp_addsrvrolemember")
                 {
-                    lock (_srv.Lock)
-                    {
-                        Server.Execute(_conDb, "UPDATE master.syslogins SET role = @r WHERE loginname = @n".Replace("master.", MasterPrefix()),
-                            "@r", Param(lstParams, "@rolename"), "@n", Param(lstParams, "@loginame"));
-                    }
+                    _srv.ExecuteMaster("UPDATE syslogins SET role = @r WHERE loginname = @n", "@r", Param(lstParams, "@rolename"), "@n", Param(lstParams, "@loginame"));
                 }
                 else
                 {
