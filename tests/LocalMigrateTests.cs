@@ -94,6 +94,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Version61WithICSPresentIsUpgradedOnTheFirstClick()
+        {
+            SqlServerStandIn sql = new SqlServerStandIn();
+            sql.Scalar("CREATE DATABASE ICS");
+            using (FormHarness h = MigrateForm(sql, DataFile("6.1")))
+            {
+                h.Call("btnLocalDBCreate_Click");
+                Assert.Empty(h.Messages);
+                Assert.Contains("Completed Migrating ICS Database", h.Log);
+                Assert.False(h.Control<GroupBox>("gbxLocalDatabase").Enabled);
+            }
+        }
+
+        [Fact]
         public void AFileThatIsNotADatabaseIsRefused()
         {
             SqlServerStandIn sql = new SqlServerStandIn();

@@ -229,9 +229,10 @@ namespace Migrate
                 conAccessDB = OpenAccessDatabase(strPath, _strOldPassword);
             }
 
-            //If got the access then close the connection and return true.
+            //If got the access then read its version for the upgrade check, close the connection and return true.
             if ((conAccessDB != null) && (conAccessDB.State == System.Data.ConnectionState.Open))
             {
+                _VersionInfo = GetInstalledVersion(conAccessDB);
                 conAccessDB.Close();
                 flgCheck = true;
             }
@@ -309,7 +310,8 @@ namespace Migrate
                     MigrateLocalDatabaseParams(conAccessDB, conSQL);
                 }
 
-                //Close the Access connection.
+                //Close the SQL and the Access connections.
+                conSQL.Close();
                 conAccessDB.Close();
             }//End of if
             else
@@ -355,6 +357,9 @@ namespace Migrate
                 vi.MinorVersion = Convert.ToInt32(arrVersion[1]);
             }
 
+            //Close the reader.
+            drVersion.Close();
+
             //Return version.
             return vi;
         }
@@ -394,7 +399,7 @@ namespace Migrate
             bool bIsOkToCreate = true;
 
             //Always upgrade if version is greater then 6.0, 
-            if (_VersionInfo != null && _VersionInfo.MajorVersion >= 6 && _VersionInfo.MinorVersion >= 1)
+            if (_VersionInfo != null && (_VersionInfo.MajorVersion > 6 || (_VersionInfo.MajorVersion == 6 && _VersionInfo.MinorVersion >= 1)))
             {//If Validation of Icsdatabase fails, then Database does not exist. Confirm before creating a new database.
                 if (!ValidateDatabase(cmbLocalDBServer.Text, _strICSDatabase, _strUserName, _strPassword))
                 {
@@ -528,8 +533,12 @@ namespace Migrate
             //Disable the ICS archive database group.
             gbxArchiveDatabase.Enabled = false;
 
-            //Create the DSN.
-            CreateArchiveDatabaseDSN();
+            //Create the DSN; if it fails, keep the group open with the warning.
+            if (!CreateArchiveDatabaseDSN())
+            {
+                gbxArchiveDatabase.Enabled = true;
+                MessageBox.Show("Creating Archive DSN Failed", "Migrate Archive Database", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
         }
 

@@ -111,6 +111,11 @@ namespace System.Data.OleDb
             return _rdrSqlite.GetString(nOrdinal);
         }
 
+        public void Close()
+        {
+            _rdrSqlite.Close();
+        }
+
         public void Dispose()
         {
             _rdrSqlite.Dispose();
