@@ -23,210 +23,128 @@ partial class Module1
     {
         // The mapping order follows the slot order of GetEORFieldValues: fld_Job_ID here is slot 0
         // there, and fld_Total_Angle at the end is slot 55.
-        var str1 = "fld_Job_ID";
-        var columnMapping0 = new SqlBulkCopyColumnMapping(str1, str1);
-        bulkCopy.ColumnMappings.Add(columnMapping0);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Job_ID", "fld_Job_ID"));
 
-        var str2 = "fld_Cycle_No";
-        var columnMapping1 = new SqlBulkCopyColumnMapping(str2, str2);
-        bulkCopy.ColumnMappings.Add(columnMapping1);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Cycle_No", "fld_Cycle_No"));
 
-        var str3 = "fld_Powerhead_Cycle_No";
-        var columnMapping2 = new SqlBulkCopyColumnMapping(str3, str3);
-        bulkCopy.ColumnMappings.Add(columnMapping2);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Powerhead_Cycle_No", "fld_Powerhead_Cycle_No"));
 
-        var str4 = "fld_Spindle_No";
-        var columnMapping3 = new SqlBulkCopyColumnMapping(str4, str4);
-        bulkCopy.ColumnMappings.Add(columnMapping3);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Spindle_No", "fld_Spindle_No"));
 
-        var str5 = "fld_Config_No";
-        var columnMapping4 = new SqlBulkCopyColumnMapping(str5, str5);
-        bulkCopy.ColumnMappings.Add(columnMapping4);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Config_No", "fld_Config_No"));
 
-        var str6 = "fld_Step_No";
-        var columnMapping5 = new SqlBulkCopyColumnMapping(str6, str6);
-        bulkCopy.ColumnMappings.Add(columnMapping5);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Step_No", "fld_Step_No"));
 
         // fld_Date and fld_Time are mapped as two separate columns with no conversion here, so
         // their source values must be types SqlBulkCopy can convert into the destination column
         // types.
-        var str7 = "fld_Date";
-        var columnMapping6 = new SqlBulkCopyColumnMapping(str7, str7);
-        bulkCopy.ColumnMappings.Add(columnMapping6);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Date", "fld_Date"));
 
-        var str8 = "fld_Time";
-        var columnMapping7 = new SqlBulkCopyColumnMapping(str8, str8);
-        bulkCopy.ColumnMappings.Add(columnMapping7);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Time", "fld_Time"));
 
-        var str9 = "fld_Cycle_Res";
-        var columnMapping8 = new SqlBulkCopyColumnMapping(str9, str9);
-        bulkCopy.ColumnMappings.Add(columnMapping8);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Cycle_Res", "fld_Cycle_Res"));
 
-        var str10 = "fld_Peak_Torque";
-        var columnMapping9 = new SqlBulkCopyColumnMapping(str10, str10);
-        bulkCopy.ColumnMappings.Add(columnMapping9);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Peak_Torque", "fld_Peak_Torque"));
 
-        var str11 = "fld_Torque_Res";
-        var columnMapping10 = new SqlBulkCopyColumnMapping(str11, str11);
-        bulkCopy.ColumnMappings.Add(columnMapping10);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Torque_Res", "fld_Torque_Res"));
 
-        var str12 = "fld_Peak_Angle";
-        var columnMapping11 = new SqlBulkCopyColumnMapping(str12, str12);
-        bulkCopy.ColumnMappings.Add(columnMapping11);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Peak_Angle", "fld_Peak_Angle"));
 
-        var str13 = "fld_Angle_Res";
-        var columnMapping12 = new SqlBulkCopyColumnMapping(str13, str13);
-        bulkCopy.ColumnMappings.Add(columnMapping12);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Angle_Res", "fld_Angle_Res"));
 
-        var str14 = "fld_Peak_Curr";
-        var columnMapping13 = new SqlBulkCopyColumnMapping(str14, str14);
-        bulkCopy.ColumnMappings.Add(columnMapping13);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Peak_Curr", "fld_Peak_Curr"));
 
         // This name is spelled fdl_Cycle_Time, and both the source and destination columns must
         // carry that exact spelling; GetEORFieldValues reads slot 14 under the same name.
-        var str15 = "fdl_Cycle_Time";
-        var columnMapping14 = new SqlBulkCopyColumnMapping(str15, str15);
-        bulkCopy.ColumnMappings.Add(columnMapping14);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fdl_Cycle_Time", "fdl_Cycle_Time"));
 
-        var str16 = "fld_Strategy_Type";
-        var columnMapping15 = new SqlBulkCopyColumnMapping(str16, str16);
-        bulkCopy.ColumnMappings.Add(columnMapping15);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Strategy_Type", "fld_Strategy_Type"));
 
-        var str17 = "fld_Torque_Hi_Limit";
-        var columnMapping16 = new SqlBulkCopyColumnMapping(str17, str17);
-        bulkCopy.ColumnMappings.Add(columnMapping16);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Torque_Hi_Limit", "fld_Torque_Hi_Limit"));
 
-        var str18 = "fld_Torque_Lo_Limit";
-        var columnMapping17 = new SqlBulkCopyColumnMapping(str18, str18);
-        bulkCopy.ColumnMappings.Add(columnMapping17);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Torque_Lo_Limit", "fld_Torque_Lo_Limit"));
 
-        var str19 = "fld_Angle_Hi_Limit";
-        var columnMapping18 = new SqlBulkCopyColumnMapping(str19, str19);
-        bulkCopy.ColumnMappings.Add(columnMapping18);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Angle_Hi_Limit", "fld_Angle_Hi_Limit"));
 
-        var str20 = "fld_Angle_Lo_Limit";
-        var columnMapping19 = new SqlBulkCopyColumnMapping(str20, str20);
-        bulkCopy.ColumnMappings.Add(columnMapping19);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Angle_Lo_Limit", "fld_Angle_Lo_Limit"));
 
-        var str21 = "fld_Control_Point";
-        var columnMapping20 = new SqlBulkCopyColumnMapping(str21, str21);
-        bulkCopy.ColumnMappings.Add(columnMapping20);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Control_Point", "fld_Control_Point"));
 
-        var str22 = "fld_Downshift_Speed";
-        var columnMapping21 = new SqlBulkCopyColumnMapping(str22, str22);
-        bulkCopy.ColumnMappings.Add(columnMapping21);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Downshift_Speed", "fld_Downshift_Speed"));
 
-        var str23 = "fld_Free_Speed";
-        var columnMapping22 = new SqlBulkCopyColumnMapping(str23, str23);
-        bulkCopy.ColumnMappings.Add(columnMapping22);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Free_Speed", "fld_Free_Speed"));
 
-        var str24 = "fld_TR";
-        var columnMapping23 = new SqlBulkCopyColumnMapping(str24, str24);
-        bulkCopy.ColumnMappings.Add(columnMapping23);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_TR", "fld_TR"));
 
         // The name is spelled fld_Dual_Slop_A_Hi, unlike the fld_Dual_Slope_ names after it; it
         // must match both tables exactly and is slot 24 in GetEORFieldValues.
-        var str25 = "fld_Dual_Slop_A_Hi";
-        var columnMapping24 = new SqlBulkCopyColumnMapping(str25, str25);
-        bulkCopy.ColumnMappings.Add(columnMapping24);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Dual_Slop_A_Hi", "fld_Dual_Slop_A_Hi"));
 
-        var str26 = "fld_Dual_Slope_A_Lo";
-        var columnMapping25 = new SqlBulkCopyColumnMapping(str26, str26);
-        bulkCopy.ColumnMappings.Add(columnMapping25);
+        bulkCopy.ColumnMappings.Add(new SqlBulkCopyColumnMapping("fld_Dual_Slope_A_Lo", "fld_Dual_Slope_A_Lo"));
 
         // From here on, each mapping comes from GetColumnMap, which is passed the same name twice,
         // and goes into the same collection, so the slot order continues unchanged.
-        var str27 = "fld_Dual_Slope_B_Hi";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str27, str27));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Dual_Slope_B_Hi", "fld_Dual_Slope_B_Hi"));
 
-        var str28 = "fld_Dual_Slope_B_Lo";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str28, str28));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Dual_Slope_B_Lo", "fld_Dual_Slope_B_Lo"));
 
-        var str29 = "fld_Gradient_Hi";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str29, str29));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Gradient_Hi", "fld_Gradient_Hi"));
 
-        var str30 = "fld_Gradient_Lo";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str30, str30));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Gradient_Lo", "fld_Gradient_Lo"));
 
-        var str31 = "fld_Final_Slope";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str31, str31));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Final_Slope", "fld_Final_Slope"));
 
-        var str32 = "fld_Torque_At_Seat";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str32, str32));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Torque_At_Seat", "fld_Torque_At_Seat"));
 
-        var str33 = "fld_Angle_At_Seat";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str33, str33));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Angle_At_Seat", "fld_Angle_At_Seat"));
 
-        var str34 = "fld_Min_Drag_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str34, str34));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Min_Drag_Torque", "fld_Min_Drag_Torque"));
 
-        var str35 = "fld_Peak_Slope";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str35, str35));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Peak_Slope", "fld_Peak_Slope"));
 
-        var str36 = "fld_Prev_Torque_Slope";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str36, str36));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Prev_Torque_Slope", "fld_Prev_Torque_Slope"));
 
-        var str37 = "fld_Peak_CutIn_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str37, str37));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Peak_CutIn_Torque", "fld_Peak_CutIn_Torque"));
 
-        var str38 = "fld_Peak_Prev_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str38, str38));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Peak_Prev_Torque", "fld_Peak_Prev_Torque"));
 
-        var str39 = "fld_Avg_Prev_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str39, str39));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Avg_Prev_Torque", "fld_Avg_Prev_Torque"));
 
-        var str40 = "fld_Peak_Drag_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str40, str40));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Peak_Drag_Torque", "fld_Peak_Drag_Torque"));
 
-        var str41 = "fld_Avg_Drag_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str41, str41));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Avg_Drag_Torque", "fld_Avg_Drag_Torque"));
 
-        var str42 = "fld_Bar_Code";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str42, str42));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Bar_Code", "fld_Bar_Code"));
 
-        var str43 = "fld_Total_Gang_Count";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str43, str43));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Total_Gang_Count", "fld_Total_Gang_Count"));
 
-        var str44 = "fld_Curr_Gang_Count";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str44, str44));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Curr_Gang_Count", "fld_Curr_Gang_Count"));
 
-        var str45 = "fld_Torque_Units";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str45, str45));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Torque_Units", "fld_Torque_Units"));
 
-        var str46 = "fld_Tool_Sl_No";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str46, str46));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Tool_Sl_No", "fld_Tool_Sl_No"));
 
-        var str47 = "fld_ShutDown_Code";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str47, str47));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_ShutDown_Code", "fld_ShutDown_Code"));
 
-        var str48 = "fld_CP_Res";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str48, str48));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_CP_Res", "fld_CP_Res"));
 
-        var str49 = "fld_Gradient_Res";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str49, str49));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Gradient_Res", "fld_Gradient_Res"));
 
-        var str50 = "fld_Dual_Slope_A_Res";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str50, str50));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Dual_Slope_A_Res", "fld_Dual_Slope_A_Res"));
 
-        var str51 = "fld_Dual_Slope_B_Res";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str51, str51));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Dual_Slope_B_Res", "fld_Dual_Slope_B_Res"));
 
-        var str52 = "fld_Unusual_Fault";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str52, str52));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Unusual_Fault", "fld_Unusual_Fault"));
 
-        var str53 = "fld_Motor_Torque";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str53, str53));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Motor_Torque", "fld_Motor_Torque"));
 
-        var str54 = "fld_Freespeed_Test";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str54, str54));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Freespeed_Test", "fld_Freespeed_Test"));
 
-        var str55 = "fld_Max_Tool_Speed";
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str55, str55));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Max_Tool_Speed", "fld_Max_Tool_Speed"));
 
-        var str56 = "fld_Total_Angle";
         // This is the 56th and last mapping, matching slot 55, the last slot GetEORFieldValues
         // writes.
-        bulkCopy.ColumnMappings.Add(GetColumnMap(str56, str56));
+        bulkCopy.ColumnMappings.Add(GetColumnMap("fld_Total_Angle", "fld_Total_Angle"));
     }
     /// <summary>
     /// Fills arrDataPosition[0] through [55] with the numbers stored under the result column names
