@@ -124,67 +124,24 @@ internal partial class Module1
     /// <summary>
     /// Appends 56 Single columns in the same order as the buffer offsets read by GetEORRowData, so
     /// ordinal i corresponds to word i. Adding a name that is already present raises
-    /// DuplicateNameException, so this must run once per table. The first fourteen columns are
-    /// built inline and the rest through GetDataColumn; both ways produce identical columns.
+    /// DuplicateNameException, so this must run once per table.
     /// </summary>
     internal static void GetEORTableParam(DataTable tableParam)
     {
-        DataColumn column = new DataColumn();
-        column.DataType = Type.GetType("System.Single");
-        column.ColumnName = "fld_Job_ID";
-        tableParam.Columns.Add(column);
-        DataColumn column2 = new DataColumn();
-        column2.DataType = Type.GetType("System.Single");
-        column2.ColumnName = "fld_Cycle_No";
-        tableParam.Columns.Add(column2);
-        DataColumn column3 = new DataColumn();
-        column3.DataType = Type.GetType("System.Single");
-        column3.ColumnName = "fld_Powerhead_Cycle_No";
-        tableParam.Columns.Add(column3);
-        DataColumn column4 = new DataColumn();
-        column4.DataType = Type.GetType("System.Single");
-        column4.ColumnName = "fld_Spindle_No";
-        tableParam.Columns.Add(column4);
-        DataColumn column5 = new DataColumn();
-        column5.DataType = Type.GetType("System.Single");
-        column5.ColumnName = "fld_Config_No";
-        tableParam.Columns.Add(column5);
-        DataColumn column6 = new DataColumn();
-        column6.DataType = Type.GetType("System.Single");
-        column6.ColumnName = "fld_Step_No";
-        tableParam.Columns.Add(column6);
-        DataColumn column7 = new DataColumn();
-        column7.DataType = Type.GetType("System.Single");
-        column7.ColumnName = "fld_Date";
-        tableParam.Columns.Add(column7);
-        DataColumn column8 = new DataColumn();
-        column8.DataType = Type.GetType("System.Single");
-        column8.ColumnName = "fld_Time";
-        tableParam.Columns.Add(column8);
-        DataColumn column9 = new DataColumn();
-        column9.DataType = Type.GetType("System.Single");
-        column9.ColumnName = "fld_Cycle_Res";
-        tableParam.Columns.Add(column9);
-        DataColumn column10 = new DataColumn();
-        column10.DataType = Type.GetType("System.Single");
-        column10.ColumnName = "fld_Peak_Torque";
-        tableParam.Columns.Add(column10);
-        DataColumn column11 = new DataColumn();
-        column11.DataType = Type.GetType("System.Single");
-        column11.ColumnName = "fld_Torque_Res";
-        tableParam.Columns.Add(column11);
-        DataColumn column12 = new DataColumn();
-        column12.DataType = Type.GetType("System.Single");
-        column12.ColumnName = "fld_Peak_Angle";
-        tableParam.Columns.Add(column12);
-        DataColumn column13 = new DataColumn();
-        column13.DataType = Type.GetType("System.Single");
-        column13.ColumnName = "fld_Angle_Res";
-        tableParam.Columns.Add(column13);
-        DataColumn column14 = new DataColumn();
-        column14.DataType = Type.GetType("System.Single");
-        column14.ColumnName = "fld_Peak_Curr";
-        tableParam.Columns.Add(column14);
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Job_ID"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Cycle_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Powerhead_Cycle_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Spindle_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Config_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Step_No"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Date"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Time"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Cycle_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Torque"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Angle"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Angle_Res"));
+        tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Peak_Curr"));
         tableParam.Columns.Add(GetDataColumn("System.Single", "fdl_Cycle_Time"));
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Strategy_Type"));
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Torque_Hi_Limit"));
