@@ -40,7 +40,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copies 56 consecutive words, offsets 0 through 0x37 (55), into the row one column at a time.
+    /// Copies 56 consecutive words, offsets 0 through 55, into the row one column at a time.
     /// Nothing checks bounds, so ptrOutputPos must point at a buffer holding at least 56 readable
     /// ushort values, and the caller must keep that buffer valid (pinned if managed) for the whole
     /// call. rowData must come from a table already shaped by GetEORTableParam, since the indexer
@@ -71,54 +71,50 @@ internal partial class Module1
         // written, or the lookup fails.
         rowData["fdl_Cycle_Time"] = ptrOutputPos[14];
         rowData["fld_Strategy_Type"] = ptrOutputPos[15];
-        // Offsets switch to hexadecimal from here but stay contiguous with the decimal ones. For
-        // example, 0x10 is 16, and the decimal 20 four lines below sits between 0x13 (19) and 0x15
-        // (21).
-        rowData["fld_Torque_Hi_Limit"] = ptrOutputPos[0x10];
-        rowData["fld_Torque_Lo_Limit"] = ptrOutputPos[0x11];
-        rowData["fld_Angle_Hi_Limit"] = ptrOutputPos[0x12];
-        rowData["fld_Angle_Lo_Limit"] = ptrOutputPos[0x13];
+        rowData["fld_Torque_Hi_Limit"] = ptrOutputPos[16];
+        rowData["fld_Torque_Lo_Limit"] = ptrOutputPos[17];
+        rowData["fld_Angle_Hi_Limit"] = ptrOutputPos[18];
+        rowData["fld_Angle_Lo_Limit"] = ptrOutputPos[19];
         rowData["fld_Control_Point"] = ptrOutputPos[20];
-        rowData["fld_Downshift_Speed"] = ptrOutputPos[0x15];
-        rowData["fld_Free_Speed"] = ptrOutputPos[0x16];
-        rowData["fld_TR"] = ptrOutputPos[0x17];
+        rowData["fld_Downshift_Speed"] = ptrOutputPos[21];
+        rowData["fld_Free_Speed"] = ptrOutputPos[22];
+        rowData["fld_TR"] = ptrOutputPos[23];
         // This name is also spelled as in GetEORTableParam, so any change must be made in both
         // places.
-        rowData["fld_Dual_Slop_A_Hi"] = ptrOutputPos[0x18];
-        rowData["fld_Dual_Slope_A_Lo"] = ptrOutputPos[0x19];
-        rowData["fld_Dual_Slope_B_Hi"] = ptrOutputPos[0x1a];
-        rowData["fld_Dual_Slope_B_Lo"] = ptrOutputPos[0x1b];
-        rowData["fld_Gradient_Hi"] = ptrOutputPos[0x1c];
-        rowData["fld_Gradient_Lo"] = ptrOutputPos[0x1d];
+        rowData["fld_Dual_Slop_A_Hi"] = ptrOutputPos[24];
+        rowData["fld_Dual_Slope_A_Lo"] = ptrOutputPos[25];
+        rowData["fld_Dual_Slope_B_Hi"] = ptrOutputPos[26];
+        rowData["fld_Dual_Slope_B_Lo"] = ptrOutputPos[27];
+        rowData["fld_Gradient_Hi"] = ptrOutputPos[28];
+        rowData["fld_Gradient_Lo"] = ptrOutputPos[29];
         rowData["fld_Final_Slope"] = ptrOutputPos[30];
-        rowData["fld_Torque_At_Seat"] = ptrOutputPos[0x1f];
-        rowData["fld_Angle_At_Seat"] = ptrOutputPos[0x20];
-        rowData["fld_Min_Drag_Torque"] = ptrOutputPos[0x21];
-        rowData["fld_Peak_Slope"] = ptrOutputPos[0x22];
-        rowData["fld_Prev_Torque_Slope"] = ptrOutputPos[0x23];
-        rowData["fld_Peak_CutIn_Torque"] = ptrOutputPos[0x24];
-        rowData["fld_Peak_Prev_Torque"] = ptrOutputPos[0x25];
-        rowData["fld_Avg_Prev_Torque"] = ptrOutputPos[0x26];
-        rowData["fld_Peak_Drag_Torque"] = ptrOutputPos[0x27];
-        // 40 is 0x28, so the run from 0x27 to 0x29 has no gap; likewise 50 below is 0x32.
+        rowData["fld_Torque_At_Seat"] = ptrOutputPos[31];
+        rowData["fld_Angle_At_Seat"] = ptrOutputPos[32];
+        rowData["fld_Min_Drag_Torque"] = ptrOutputPos[33];
+        rowData["fld_Peak_Slope"] = ptrOutputPos[34];
+        rowData["fld_Prev_Torque_Slope"] = ptrOutputPos[35];
+        rowData["fld_Peak_CutIn_Torque"] = ptrOutputPos[36];
+        rowData["fld_Peak_Prev_Torque"] = ptrOutputPos[37];
+        rowData["fld_Avg_Prev_Torque"] = ptrOutputPos[38];
+        rowData["fld_Peak_Drag_Torque"] = ptrOutputPos[39];
         rowData["fld_Avg_Drag_Torque"] = ptrOutputPos[40];
-        rowData["fld_Bar_Code"] = ptrOutputPos[0x29];
-        rowData["fld_Total_Gang_Count"] = ptrOutputPos[0x2a];
-        rowData["fld_Curr_Gang_Count"] = ptrOutputPos[0x2b];
-        rowData["fld_Torque_Units"] = ptrOutputPos[0x2c];
-        rowData["fld_Tool_Sl_No"] = ptrOutputPos[0x2d];
-        rowData["fld_ShutDown_Code"] = ptrOutputPos[0x2e];
-        rowData["fld_CP_Res"] = ptrOutputPos[0x2f];
-        rowData["fld_Gradient_Res"] = ptrOutputPos[0x30];
-        rowData["fld_Dual_Slope_A_Res"] = ptrOutputPos[0x31];
+        rowData["fld_Bar_Code"] = ptrOutputPos[41];
+        rowData["fld_Total_Gang_Count"] = ptrOutputPos[42];
+        rowData["fld_Curr_Gang_Count"] = ptrOutputPos[43];
+        rowData["fld_Torque_Units"] = ptrOutputPos[44];
+        rowData["fld_Tool_Sl_No"] = ptrOutputPos[45];
+        rowData["fld_ShutDown_Code"] = ptrOutputPos[46];
+        rowData["fld_CP_Res"] = ptrOutputPos[47];
+        rowData["fld_Gradient_Res"] = ptrOutputPos[48];
+        rowData["fld_Dual_Slope_A_Res"] = ptrOutputPos[49];
         rowData["fld_Dual_Slope_B_Res"] = ptrOutputPos[50];
-        rowData["fld_Unusual_Fault"] = ptrOutputPos[0x33];
-        rowData["fld_Motor_Torque"] = ptrOutputPos[0x34];
-        rowData["fld_Freespeed_Test"] = ptrOutputPos[0x35];
-        rowData["fld_Max_Tool_Speed"] = ptrOutputPos[0x36];
-        // 0x37 is the last offset read, which gives the 56-word record length; any words past it
+        rowData["fld_Unusual_Fault"] = ptrOutputPos[51];
+        rowData["fld_Motor_Torque"] = ptrOutputPos[52];
+        rowData["fld_Freespeed_Test"] = ptrOutputPos[53];
+        rowData["fld_Max_Tool_Speed"] = ptrOutputPos[54];
+        // 55 is the last offset read, which gives the 56-word record length; any words past it
         // are ignored.
-        rowData["fld_Total_Angle"] = ptrOutputPos[0x37];
+        rowData["fld_Total_Angle"] = ptrOutputPos[55];
     }
 
     /// <summary>
@@ -183,7 +179,7 @@ internal partial class Module1
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Motor_Torque"));
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Freespeed_Test"));
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Max_Tool_Speed"));
-        // This final column matches offset 0x37, keeping the column count equal to the number of
+        // This final column matches offset 55, keeping the column count equal to the number of
         // words read per record.
         tableParam.Columns.Add(GetDataColumn("System.Single", "fld_Total_Angle"));
     }
