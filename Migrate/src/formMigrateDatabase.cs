@@ -250,11 +250,11 @@ namespace Migrate
         //2. Server name.
         //3. User name.
         //4. Password.
-        //Returns salCheck
+        //Returns flag.
         private bool MigrateLocalDatabase(string strAccessDB, string strServerName, string strUserName, string strPassword)
         {
-            //Initialize the success flag (salCheck).
-            bool salCheck = true;
+            //Initialize the success flag.
+            bool flgCheck = true;
             
             //Create the OleDb object for connection.
             OleDbConnection conAccessDB = null;
@@ -316,11 +316,11 @@ namespace Migrate
             }//End of if
             else
             {//If Access not succes set the flag to false.
-                salCheck = false;
+                flgCheck = false;
             }
 
-            //Return the salCheck flag.
-            return salCheck;
+            //Return the flag.
+            return flgCheck;
         }
 
         //Get the version of the application that is going to be installed.
@@ -552,14 +552,14 @@ namespace Migrate
         private void ExecuteSqlScript(string pstrServerName, string pstrUserName, string pstrPassword, string pstrScriptName, string pstrStatus)
         {
             //Building OSQLPath.
-            string strSqlScript = _strInstallDirectory + @"\Others\" + _strOSQLPath;
+            string strOSQLPath = _strInstallDirectory + _strOthersPath + _strOSQLPath;
             //Building Script file path.
             string strPath = _strInstallDirectory + _strOthersPath + pstrScriptName;
             //Building output file path.
             string strOutFile = pstrScriptName + ".txt";
 
             //Create the SQL server executor object with parameters.
-            RunOSQL clsRun = new RunOSQL(pstrServerName, pstrUserName, pstrPassword, strPath, strSqlScript, strOutFile);
+            RunOSQL clsRun = new RunOSQL(pstrServerName, pstrUserName, pstrPassword, strPath, strOSQLPath, strOutFile);
 
             //Create the thread and add the function.
             ThreadStart rw = new ThreadStart(clsRun.ExecuteSqlScript);
