@@ -15,14 +15,14 @@ using System.Data.SqlClient;
 internal partial class Module1
 {
     /// <summary>
-    /// Wraps the SqlBulkCopyColumnMapping constructor: str1 is the source column name in the
-    /// DataTable and str2 the destination column in the database table. Matching is by name, so
-    /// str1 must equal one of the names added by GetEORTableParam exactly, with those names spelled
+    /// Wraps the SqlBulkCopyColumnMapping constructor: strSourceColumn is the source column name
+    /// in the DataTable and strDestinationColumn the destination column in the database table.
+    /// Matching is by name: strSourceColumn must be one of GetEORTableParam's names, spelled
     /// as they appear there.
     /// </summary>
-    internal static SqlBulkCopyColumnMapping GetColumnMap(string str1, string str2)
+    internal static SqlBulkCopyColumnMapping GetColumnMap(string strSourceColumn, string strDestinationColumn)
     {
-        return new SqlBulkCopyColumnMapping(str1, str2);
+        return new SqlBulkCopyColumnMapping(strSourceColumn, strDestinationColumn);
     }
 
     /// <summary>
